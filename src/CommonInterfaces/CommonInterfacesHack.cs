@@ -1,0 +1,9 @@
+namespace Tallenex.CommonInterfaces
+{
+    /// <summary>
+    /// Empty class with no members; nothing in these files refers to it.
+    /// </summary>
+    public class CommonInterfacesHack
+    {
+    }
+}
