@@ -52,7 +52,7 @@ namespace Tallenex.CommonInterfaces.Repositories
                         {
                             try
                             {
-                                T item = (T)Serializer.DeserializeXml(typeof(T), file, useCanDeserializeToCheck, false);
+                                T item = (T)Serializer.DeserializeXml(typeof(T), file, useCanDeserializeToCheck);
                                 // A file that deserializes to null is left out rather than added
                                 // as a null entry.
                                 if (item != null)
@@ -101,7 +101,7 @@ namespace Tallenex.CommonInterfaces.Repositories
                                 if (!CollectionUtils.IsNullOrEmptyIList(_excludeNames) && _excludeNames.Any(x => Path.GetFileName(fileName) ==  x))
                                     continue;
 
-                                T item = (T)Serializer.DeserializeXml(typeof(T), fileName, useCanDeserializeToCheck, false);
+                                T item = (T)Serializer.DeserializeXml(typeof(T), fileName, useCanDeserializeToCheck);
                                 if (item != null)
                                 {
                                     list.Add(new DeserializedObjectFromFile<T>(item, fileName));
@@ -144,7 +144,7 @@ namespace Tallenex.CommonInterfaces.Repositories
                         {
                             try
                             {
-                                T item = (T)Serializer.DeserializeXml(typeof(T), fileName, false, false);
+                                T item = (T)Serializer.DeserializeXml(typeof(T), fileName, false);
                                 if (item != null)
                                 {
                                     retVal = new DeserializedObjectFromFile<T>(item, fileName);

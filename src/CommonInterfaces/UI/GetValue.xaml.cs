@@ -4,6 +4,7 @@ using Tallenex.Utilities;
 using System.Collections.Generic;
 using System.Linq;
 using Tallenex.Pelvodor.Mui;
+using Localization = Tallenex.Pelvodor.Mui.Localization;
 
 namespace Tallenex.CommonInterfaces.UI
 {

@@ -4,6 +4,7 @@ using Tallenex.CommonInterfaces.Repositories;
 using Tallenex.CommonInterfaces.Repositories.Interfaces;
 using Tallenex.CommonInterfaces.Utils;
 using Tallenex.CommonInterfaces.XMLClasses.Implemantations;
+using Tallenex.Repository.Repositories.Implementations;
 
 namespace Tallenex.CommonInterfaces.UI
 {

@@ -4,6 +4,7 @@ using System.Text;
 using System.Collections.Generic;
 using System.Windows;
 using Tallenex.Pelvodor.Mui;
+using Localization = Tallenex.Pelvodor.Mui.Localization;
 using System.Linq;
 
 namespace Tallenex.CommonInterfaces.Utils

@@ -1,5 +1,4 @@
 using Tallenex.CommonInterfaces.BaseClasses;
-using Tallenex.CommonInterfaces.Loggers;
 using Tallenex.Utilities;
 using System;
 using System.IO;

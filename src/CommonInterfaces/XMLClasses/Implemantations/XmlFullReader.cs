@@ -43,7 +43,7 @@ namespace Tallenex.CommonInterfaces.XMLClasses.Implemantations
                 {
                     // The flag passed from the constructor decides whether the serializer checks
                     // the file before reading it.
-                    t = Serializer.DeserializeXml(typeof(T), XmlFilePath, false, this._checkForCanDeserialize) as T;
+                    t = Serializer.DeserializeXml(typeof(T), XmlFilePath, this._checkForCanDeserialize) as T;
                 }
             }
             catch

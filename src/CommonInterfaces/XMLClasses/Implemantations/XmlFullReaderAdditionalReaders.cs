@@ -37,7 +37,7 @@ namespace Tallenex.CommonInterfaces.XMLClasses.Implemantations
             {
                 if (InputOutputUtilities.FileExists(base.XmlFilePath))
                 {
-                    t = Serializer.DeserializeXml(typeof(T), base.XmlFilePath, false, this._checkForCanDeserialize) as T;
+                    t = Serializer.DeserializeXml(typeof(T), base.XmlFilePath, this._checkForCanDeserialize) as T;
                 }
 
                 // Fallback readers are only consulted when the own file is missing or unreadable;
