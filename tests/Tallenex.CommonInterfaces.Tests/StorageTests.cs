@@ -128,6 +128,8 @@ namespace Tallenex.CommonInterfaces.Tests
             var found = SerializedTypeProvider.GetObjectAndFileInfoFromFullPath<Settings>(PathOf("a.xml"));
             Assert.Equal("a", found.Item.Name);
             Assert.Equal(PathOf("a.xml"), found.FullPath);
+            Assert.Null(SerializedTypeProvider.GetObjectAndFileInfoFromFullPath<Settings>(PathOf("broken.xml")));
+            Assert.Null(SerializedTypeProvider.GetObjectAndFileInfoFromFullPath<Settings>(PathOf("missing.xml")));
         }
 
         [Fact]
@@ -167,6 +169,11 @@ namespace Tallenex.CommonInterfaces.Tests
             Assert.Equal("kept", root.Element("Before").Value);
             Assert.Equal("1", root.Element("After").Attribute("a").Value);
             Assert.Single(Directory.GetFiles(Root));
+
+            string malformed = "<Root><Settings><Name>old</Name></Settings><After>";
+            File.WriteAllText(path, malformed);
+            Assert.False(reader.SerializeItem(new Settings { Name = "lost" }));
+            Assert.Equal(malformed, File.ReadAllText(path));
         }
 
         [Fact]

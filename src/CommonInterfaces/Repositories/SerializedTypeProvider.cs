@@ -124,9 +124,8 @@ namespace Tallenex.CommonInterfaces.Repositories
         }
 
         /// <summary>
-        /// Scans the whole folder of fullPath and stops at the file equal to fullPath. If no file
-        /// matches, retVal holds the last file that deserialized. It is null only when none
-        /// deserialized.
+        /// Scans the whole folder of fullPath and stops at the file equal to fullPath. Returns null
+        /// when that file is missing or does not deserialize.
         /// </summary>
         public static DeserializedObjectFromFile<T> GetObjectAndFileInfoFromFullPath<T>(string fullPath)
         {
@@ -145,13 +144,12 @@ namespace Tallenex.CommonInterfaces.Repositories
                             try
                             {
                                 T item = (T)Serializer.DeserializeXml(typeof(T), fileName, false);
-                                if (item != null)
+                                // An exact, case-sensitive string comparison against the paths
+                                // the file listing returns.
+                                if (item != null && fileName == fullPath)
                                 {
                                     retVal = new DeserializedObjectFromFile<T>(item, fileName);
-                                    // An exact, case-sensitive string comparison against the paths
-                                    // the file listing returns.
-                                    if (fileName == fullPath)
-                                        break;
+                                    break;
                                 }
                             }
                             catch

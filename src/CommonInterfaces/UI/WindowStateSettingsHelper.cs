@@ -112,25 +112,29 @@ namespace Tallenex.CommonInterfaces.UI
         /// </summary>
         public static void SetFormLocationByMouse(Window window)
         {
-            System.Drawing.Point startingPosition = CalcUpperCornerFromCenterPoint(System.Windows.Forms.Control.MousePosition, new System.Drawing.Size((int)window.Width, (int)window.Height));
-            var screen = System.Windows.Forms.Screen.FromPoint(System.Windows.Forms.Control.MousePosition);
-            // Limits use working-area width and height from zero, so on screens not at the origin
-            // the window may be placed on another screen.
-            if (startingPosition.X < 0)
+            // The mouse and the screens are in device pixels, the window in device-independent
+            // units, so both are scaled by the window's DPI first.
+            DpiScale dpi = System.Windows.Media.VisualTreeHelper.GetDpi(window);
+            System.Drawing.Point mouse = System.Windows.Forms.Control.MousePosition;
+            System.Drawing.Point startingPosition = CalcUpperCornerFromCenterPoint(new System.Drawing.Point((int)(mouse.X / dpi.DpiScaleX), (int)(mouse.Y / dpi.DpiScaleY)), new System.Drawing.Size((int)window.Width, (int)window.Height));
+            var screen = System.Windows.Forms.Screen.FromPoint(mouse);
+            var workingArea = new Rect(screen.WorkingArea.X / dpi.DpiScaleX, screen.WorkingArea.Y / dpi.DpiScaleY, screen.WorkingArea.Width / dpi.DpiScaleX, screen.WorkingArea.Height / dpi.DpiScaleY);
+            // Limits are the working area's own edges, so screens not at the origin are kept.
+            if (startingPosition.X < workingArea.Left)
             {
-                startingPosition = new System.Drawing.Point(0, startingPosition.Y);
+                startingPosition = new System.Drawing.Point((int)workingArea.Left, startingPosition.Y);
             }
-            else if (startingPosition.X + window.Width > screen.WorkingArea.Width)
+            else if (startingPosition.X + window.Width > workingArea.Right)
             {
-                startingPosition = new System.Drawing.Point(screen.WorkingArea.Width - (int)window.Width, startingPosition.Y);
+                startingPosition = new System.Drawing.Point((int)(workingArea.Right - window.Width), startingPosition.Y);
             }
-            if (startingPosition.Y < 0)
+            if (startingPosition.Y < workingArea.Top)
             {
-                startingPosition = new System.Drawing.Point(startingPosition.X, 0);
+                startingPosition = new System.Drawing.Point(startingPosition.X, (int)workingArea.Top);
             }
-            else if (startingPosition.Y + window.Height > screen.WorkingArea.Height)
+            else if (startingPosition.Y + window.Height > workingArea.Bottom)
             {
-                startingPosition = new System.Drawing.Point(startingPosition.X, screen.WorkingArea.Height - (int)window.Height);
+                startingPosition = new System.Drawing.Point(startingPosition.X, (int)(workingArea.Bottom - window.Height));
             }
 
             window.Left = startingPosition.X;

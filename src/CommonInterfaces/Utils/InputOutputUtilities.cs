@@ -115,9 +115,8 @@ namespace Tallenex.CommonInterfaces.Utils
                 {
                     try
                     {
-                        // String replace swaps every occurrence of the source path, not only the
-                        // leading one.
-                        Directory.CreateDirectory(dirPath.Replace(sourceDirectory, destDirectory));
+                        // Only the leading source path is swapped for the destination.
+                        Directory.CreateDirectory(destDirectory + dirPath.Substring(sourceDirectory.Length));
                     }
                     catch
                     {
@@ -130,7 +129,7 @@ namespace Tallenex.CommonInterfaces.Utils
                     try
                     {
                         // Each file is copied on its own, so one failure does not stop the rest.
-                        File.Copy(newPath, newPath.Replace(sourceDirectory, destDirectory), overwriteFiles);
+                        File.Copy(newPath, destDirectory + newPath.Substring(sourceDirectory.Length), overwriteFiles);
                     }
                     catch
                     {

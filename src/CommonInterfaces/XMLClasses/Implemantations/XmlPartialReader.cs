@@ -62,7 +62,7 @@ namespace Tallenex.CommonInterfaces.XMLClasses.Implemantations
                 string serializedString = Serialize(item);
 
                 // A null result from Serialize means serialization failed; the file is then left
-                // untouched but the method still returns true.
+                // untouched and the method returns false.
                 if (!string.IsNullOrWhiteSpace(serializedString))
                 {
                     // The original is moved aside first so the rewrite can stream from it into a
@@ -76,13 +76,14 @@ namespace Tallenex.CommonInterfaces.XMLClasses.Implemantations
                     catch
                     {
                         // On failure, the partial output is removed and the moved original is put
-                        // back, so the file is restored.
+                        // back, so the file is restored, and false is returned.
                         if (File.Exists(_repositoryPath)) File.Delete(_repositoryPath);
                         File.Move(tempFullPath, _repositoryPath);
+                        return false;
                     }
                 }
 
-                return true;
+                return !string.IsNullOrWhiteSpace(serializedString);
             }
             catch
             {
