@@ -143,10 +143,12 @@ namespace Tallenex.CommonInterfaces.Repositories
                         {
                             try
                             {
-                                T item = (T)Serializer.DeserializeXml(typeof(T), fileName, false);
                                 // An exact, case-sensitive string comparison against the paths
-                                // the file listing returns.
-                                if (item != null && fileName == fullPath)
+                                // the file listing returns; other files are not read.
+                                if (fileName != fullPath)
+                                    continue;
+                                T item = (T)Serializer.DeserializeXml(typeof(T), fileName, false);
+                                if (item != null)
                                 {
                                     retVal = new DeserializedObjectFromFile<T>(item, fileName);
                                     break;

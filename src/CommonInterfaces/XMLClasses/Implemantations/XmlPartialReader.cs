@@ -72,6 +72,7 @@ namespace Tallenex.CommonInterfaces.XMLClasses.Implemantations
                     {
                         TransformXml(tempFullPath, _repositoryPath, _elementName, serializedString);
                         File.Delete(tempFullPath);
+                        return true;
                     }
                     catch
                     {
@@ -83,7 +84,7 @@ namespace Tallenex.CommonInterfaces.XMLClasses.Implemantations
                     }
                 }
 
-                return !string.IsNullOrWhiteSpace(serializedString);
+                return false;
             }
             catch
             {
