@@ -35,21 +35,20 @@ namespace Tallenex.CommonInterfaces.XMLClasses.Implemantations
         /// </summary>
         public virtual T DeserializeItem()
         {
-            T t;
-            t = default(T);
+            T item = default(T);
             try
             {
                 if (InputOutputUtilities.FileExists(XmlFilePath))
                 {
                     // The flag passed from the constructor decides whether the serializer checks
                     // the file before reading it.
-                    t = Serializer.DeserializeXml(typeof(T), XmlFilePath, this._checkForCanDeserialize) as T;
+                    item = Serializer.DeserializeXml(typeof(T), XmlFilePath, this._checkForCanDeserialize) as T;
                 }
             }
             catch
             {
             }
-            return t;
+            return item;
         }
 
         /// <summary>
@@ -61,17 +60,15 @@ namespace Tallenex.CommonInterfaces.XMLClasses.Implemantations
             // The parent directory must exist before writing, or the serializer cannot create the
             // file.
             this.CreateDirectoryIfNotExist(this.XmlFilePath);
-            bool flag;
             try
             {
                 Serializer.SerializeXml(item, this.XmlFilePath);
-                flag = true;
+                return true;
             }
             catch
             {
-                flag = false;
+                return false;
             }
-            return flag;
         }
 
         private void CreateDirectoryIfNotExist(string fullPath)

@@ -31,29 +31,28 @@ namespace Tallenex.CommonInterfaces.XMLClasses.Implemantations
 
         public override T DeserializeItem()
         {
-            T t;
-            t = default(T);
+            T item = default(T);
             try
             {
                 if (InputOutputUtilities.FileExists(base.XmlFilePath))
                 {
-                    t = Serializer.DeserializeXml(typeof(T), base.XmlFilePath, this._checkForCanDeserialize) as T;
+                    item = Serializer.DeserializeXml(typeof(T), base.XmlFilePath, this._checkForCanDeserialize) as T;
                 }
 
                 // Fallback readers are only consulted when the own file is missing or unreadable;
                 // a null or empty list skips them.
-                if ((t == null) && (!CollectionUtils.IsNullOrEmptyIList(this._additionalReaders)))
+                if (item == null && !CollectionUtils.IsNullOrEmptyIList(this._additionalReaders))
                 {
                     foreach (IXmlReader<T> xmlReader in this._additionalReaders)
                     {
-                        t = xmlReader.DeserializeItem();
-                        if ((t != null))
+                        item = xmlReader.DeserializeItem();
+                        if (item != null)
                         {
                             // Writing the fallback result back to the own path means the next load
                             // is served from it directly.
                             if (this._serializeOnResult)
                             {
-                                this.SerializeItem(t);
+                                this.SerializeItem(item);
                             }
                             // First non-null result wins; later readers are never asked.
                             break;
@@ -64,7 +63,7 @@ namespace Tallenex.CommonInterfaces.XMLClasses.Implemantations
             catch
             {
             }
-            return t;
+            return item;
         }
     }
 }
