@@ -17,15 +17,15 @@ namespace Tallenex.CommonInterfaces.UI
         Window _window;
 
         /// <summary>
-        /// The helper instance stays alive through the Closing handler it attaches, so the local
-        /// variable need not be kept.
+        /// The helper instance stays alive through the Closing handler it attaches, so it need not
+        /// be kept.
         /// </summary>
         public static void SetWindowStatePersister(string configName, Window window)
         {
             // Create window state preservation object
             var fullPath = ApplicationDataUtils.GetFileFullPath(configName, FileExistsAction.None);
             IRepository<WindowStateSettings> windowSettingsRep = ConstructRepository(fullPath);
-            var windowStateSettings = new WindowStateSettingsHelper(window, windowSettingsRep);
+            new WindowStateSettingsHelper(window, windowSettingsRep);
         }
 
         public WindowStateSettingsHelper(Window window, IRepository<WindowStateSettings> windowSettingsRep)
@@ -103,8 +103,7 @@ namespace Tallenex.CommonInterfaces.UI
         public static IRepository<WindowStateSettings> ConstructRepository(string path)
         {
             var reader = new XmlFullReader<WindowStateSettings>(path);
-            IRepository<WindowStateSettings> result = new XmlFileRepository<WindowStateSettings>(path, reader);
-            return result;
+            return new XmlFileRepository<WindowStateSettings>(path, reader);
         }
   
         /// <summary>

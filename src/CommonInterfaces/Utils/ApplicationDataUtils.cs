@@ -61,7 +61,7 @@ namespace Tallenex.CommonInterfaces.Utils
                             {
                                 File.Delete(filePath);
                             }
-                            catch (Exception e)
+                            catch (Exception)
                             {
                                 int index = 1;
                                 do

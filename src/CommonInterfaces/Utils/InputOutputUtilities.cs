@@ -46,7 +46,7 @@ namespace Tallenex.CommonInterfaces.Utils
         {
             try
             {
-                DirectoryInfo dirInfo = Directory.CreateDirectory(fullpath);
+                Directory.CreateDirectory(fullpath);
                 return true;
             }
             catch

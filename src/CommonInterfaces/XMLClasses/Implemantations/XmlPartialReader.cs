@@ -149,8 +149,7 @@ namespace Tallenex.CommonInterfaces.XMLClasses.Implemantations
 
         public T Deserialize(string xmlText)
         {
-            T item = Serializer.DeserializeXml(xmlText, typeof(T)) as T;
-            return item;
+            return Serializer.DeserializeXml(xmlText, typeof(T)) as T;
         }
 
         /// <summary>
