@@ -51,17 +51,17 @@ namespace Tallenex.CommonInterfaces.Repositories
 
             // Example: folder "C:\cfg", fileName "a" and extension ".xml" give "C:\cfg\a.xml".
             IXmlReader <T> reader = _xmlReaderFactory.Construct(Path.Combine(RepositoryFullPath, fileName + FileExtension));
-            var serializedItem = reader.DeserializeItem();
-            if (serializedItem == null && _defaultSettingsProvider != null)
+            var item = reader.DeserializeItem();
+            if (item == null && _defaultSettingsProvider != null)
             {
-                serializedItem = _defaultSettingsProvider.Construct();
+                item = _defaultSettingsProvider.Construct();
                 // Writes the new default to disk so later loads read it from the file. The save
                 // result is not checked.
-                Save(fileName, serializedItem);
+                Save(fileName, item);
 
             }
             // Null when nothing could be read and no default provider was given.
-            return serializedItem;
+            return item;
         }
         public bool Delete(string fileName)
         {
@@ -80,10 +80,10 @@ namespace Tallenex.CommonInterfaces.Repositories
 
         public List<T> GetAll()
         {
-            SerializedTypeProvider s = new SerializedTypeProvider(RepositoryFullPath);
+            SerializedTypeProvider provider = new SerializedTypeProvider(RepositoryFullPath);
             // Passes true for the can-deserialize check. Folder files are listed by "*.xml"
             // regardless of FileExtension.
-            return s.GetObjectsFromPath<T>(true);
+            return provider.GetObjectsFromPath<T>(true);
         }
     }
 }

@@ -24,8 +24,8 @@ namespace Tallenex.Repository.Repositories.Implementations
         public string Save(string fileName, T configuration)
         {
             string fullPath = Path.Combine(RepositoryFullPath, fileName + FileExtension);
-            IXmlReader<T> fileRepo = _xmlReaderFactory.Construct(fullPath);
-            if (fileRepo.SerializeItem(configuration))
+            IXmlReader<T> reader = _xmlReaderFactory.Construct(fullPath);
+            if (reader.SerializeItem(configuration))
             {
                 return fullPath;
             }
@@ -52,8 +52,8 @@ namespace Tallenex.Repository.Repositories.Implementations
         {
             // Without a default provider a missing or unreadable file yields the reader's null
             // result to the caller.
-            IXmlReader<T> fileRepo = _xmlReaderFactory.Construct(Path.Combine(RepositoryFullPath, fileName + FileExtension));
-            T res = fileRepo.DeserializeItem();
+            IXmlReader<T> reader = _xmlReaderFactory.Construct(Path.Combine(RepositoryFullPath, fileName + FileExtension));
+            T res = reader.DeserializeItem();
             if (res == null && _defaultSettingsProvider != null)
             {
                 // Defaults are written straight away, so the next Load finds a file; the result of
