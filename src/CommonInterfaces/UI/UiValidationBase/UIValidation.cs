@@ -51,10 +51,10 @@ namespace Tallenex.CommonInterfaces.UI.UiValidationBase
         // Adds or removes errors to the DataContext UIValidationErrors collection
         public static void HandleErrorEvent(object sender, RoutedEventArgs e)
         {
-            ValidationErrorEventArgs ear = (ValidationErrorEventArgs)e;
+            ValidationErrorEventArgs errorArgs = (ValidationErrorEventArgs)e;
 
             // Errors without a rule are skipped.
-            if (ear.Error.RuleInError == null)
+            if (errorArgs.Error.RuleInError == null)
                 return;
 
             FrameworkElement fe = (FrameworkElement)sender;
@@ -71,8 +71,8 @@ namespace Tallenex.CommonInterfaces.UI.UiValidationBase
             {
                 // The first error with a rule decides what is stored; none left means the field is
                 // clean again.
-                ValidationError error = Validation.GetErrors((DependencyObject)ear.OriginalSource).FirstOrDefault(err => err.RuleInError != null);
-                BindingExpression exp = (BindingExpression)ear.Error.BindingInError;
+                ValidationError error = Validation.GetErrors((DependencyObject)errorArgs.OriginalSource).FirstOrDefault(err => err.RuleInError != null);
+                BindingExpression exp = (BindingExpression)errorArgs.Error.BindingInError;
                 // The binding path is the key, so two bindings with the same path share one entry.
                 String fieldName = exp.ParentBinding.Path.Path;
 
@@ -88,7 +88,7 @@ namespace Tallenex.CommonInterfaces.UI.UiValidationBase
                 }
 
                 // Handled stops containers further up from processing the same error.
-                ear.Handled = true;
+                errorArgs.Handled = true;
             }
         }
 
